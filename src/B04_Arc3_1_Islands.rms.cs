@@ -57,7 +57,7 @@ public partial class RMScript : RandomMap
     
     public void TriggerEffect_ModifyUnit()
     {
-
+        AddTriggerEffect("Modify Unit");
     }
 
     /// <summary>
@@ -91,13 +91,9 @@ public partial class RMScript : RandomMap
         SetTriggerEffectParamInt("Player", playerID);
     }
     
-    /// <summary>
-    /// This method adds the same "Player Destroy All Buildings" effect as the one below it, not a
-    /// destroy-all-units effect.
-    /// </summary>
     public void TriggerEffect_PlayerDestroyAllUnits(int playerID)
     {
-        AddTriggerEffect("Player Destroy All Buildings");
+        AddTriggerEffect("Player Destroy All Units");
         SetTriggerEffectParamInt("Player", playerID);
     }
 
@@ -305,6 +301,48 @@ public partial class RMScript : RandomMap
         AddTriggerEffect("Attach Effect");
         SetTriggerEffectParamUnit("SrcObject", unitID);
         SetTriggerEffectParam("Filename", filename);
+    }
+    
+    public void TriggerEffect_UnitImmediateGarrison(int unitID, int containerUnitID)
+    {
+        AddTriggerEffect("Unit Immediate Garrison");
+        SetTriggerEffectParamUnit("SrcObject", unitID);
+        SetTriggerEffectParamUnit("DstObject", containerUnitID);
+    }
+    
+    public void TriggerEffect_MoveToPoint(int unitID, string strPos, int eventID, string strBoolAttackMove)
+    {
+        AddTriggerEffect("Move To Point");
+        SetTriggerEffectParamUnit("SrcObject", unitID);
+        SetTriggerEffectParam("DstPoint", strPos);
+        SetTriggerEffectParamInt("EventID", eventID);
+        SetTriggerEffectParam("AttackMove", strBoolAttackMove);
+    }
+    
+    public void TriggerEffect_Ungarrison(int unitID)
+    {
+        AddTriggerEffect("Ungarrison");
+        SetTriggerEffectParamUnit("SrcObject", unitID);
+    }
+    
+    public void TriggerEffect_Destroy(int unitID)
+    {
+        AddTriggerEffect("Destroy");
+        SetTriggerEffectParamUnit("SrcObject", unitID);
+    }
+    
+    public void TriggerCondition_Timer(float seconds)
+    {
+        AddTriggerCondition("Timer");
+        SetTriggerConditionParamFloat("Seconds", seconds);
+    }
+    
+    public void TriggerCondition_QuestVarCheck(string strQuestVar, string strOp, int val)
+    {
+        AddTriggerCondition("Quest Var Check");
+        SetTriggerConditionParam("QVName", strQuestVar);
+        SetTriggerConditionParam("Oper", strOp);
+        SetTriggerConditionParamInt("Value", val);
     }
     
     public override void Main() 
