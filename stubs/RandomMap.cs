@@ -19,7 +19,6 @@ public abstract class RandomMap
 
     // What the script asked for.
     public string StatusText;
-    public float StatusProgress;
     public readonly List<string> Messages = new List<string>();
     public readonly List<string> Calls = new List<string>();
     public readonly List<Placement> Placements = new List<Placement>();
@@ -108,7 +107,6 @@ public abstract class RandomMap
     public void SetStatusText(string text, float progress)
     {
         StatusText = text;
-        StatusProgress = progress;
     }
 
     public void Info(string message)
