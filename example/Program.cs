@@ -2,7 +2,6 @@
 // the script made. Arguments are name=value: the script's variables (scenarioFile, QuestID,
 // PlayerLevel), human=1,3 for the human players and civN=Gr for player N's civ.
 using System;
-using System.Collections.Generic;
 using System.Text;
 
 public static class Host
@@ -53,7 +52,7 @@ public static class Host
         foreach (Placement placement in map.Placements)
         {
             text.AppendLine("Placed " + placement.DefName + " for player " + placement.PlayerID + " at " + RandomMap.Text(placement.XMeters) + ","
-                + RandomMap.Text(placement.ZMeters) + " facing " + RandomMap.Text(placement.AngleRadians * 180f / (float)Math.PI)
+                + RandomMap.Text(placement.ZMeters) + " facing " + RandomMap.Text(placement.AngleDegrees)
                 + (placement.GarrisonSecondaryUnits ? ", garrisoned" : "") + ": " + placement.Items + "; units " + string.Join(",", placement.UnitIDs));
         }
         foreach (Trigger trigger in map.Triggers)

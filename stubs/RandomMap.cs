@@ -182,6 +182,7 @@ public class Placement
     public float ZMeters;
     public string Items;
     public float AngleRadians;
+    public float AngleDegrees => AngleRadians * 180f / (float)Math.PI;
     public bool GarrisonSecondaryUnits;
     public readonly List<int> UnitIDs = new List<int>();
 }

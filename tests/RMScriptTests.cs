@@ -116,7 +116,7 @@ public class RMScriptTests
             Placement start = Placed(map, "Player" + player + "Villagers");
             string items = civ + "_Civ_UtilityBoat x1 within 2" + string.Concat(Enumerable.Repeat("; " + civ + "_Civ_Villager x1 within 0", 10));
             Assert.Equal((player, location, items, true, 11), (start.PlayerID, Where(start), start.Items, start.GarrisonSecondaryUnits, start.UnitIDs.Count));
-            Assert.Equal(degrees, RandomMap.Text(start.AngleRadians * 180f / (float)System.Math.PI));
+            Assert.Equal(degrees, RandomMap.Text(start.AngleDegrees));
         }
 
         map = Host.Run("scenarioFile=B04_Islands", "human=1");
