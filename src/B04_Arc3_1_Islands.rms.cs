@@ -430,21 +430,21 @@ public partial class RMScript : RandomMap
         // Watch towers are barred for players 2 and 6 only.
         UtilsCH_ForbidUnitTypeBySuffix(2, "Bldg_GuardTower");
         UtilsCH_ForbidUnitTypeBySuffix(6, "Bldg_GuardTower");
-        ObjectDef player1Villagers = new ObjectDef("Player1Villagers");
+        ObjectDef villagers = new ObjectDef("Player1Villagers");
 
         // The utility boat is the main item and the ten villagers are secondary items; with
         // secondary garrisoning on, the villagers start inside the boat rather than on the shore.
-        player1Villagers.AddItem(UtilsCH_GetUtilityBoat(1), 1, 2.0f);
+        villagers.AddItem(UtilsCH_GetUtilityBoat(1), 1, 2.0f);
 
         for (int i = 0; i < 10; i++)
         {
-            player1Villagers.AddItem(UtilsCH_GetVillager(1), 1, 0f);
+            villagers.AddItem(UtilsCH_GetVillager(1), 1, 0f);
         }
 
-        player1Villagers.SetGarrisonSecondaryUnits(true);
-        player1Villagers.SetSpecificPlacementAngle(DegreesToRadians(250f));
+        villagers.SetGarrisonSecondaryUnits(true);
+        villagers.SetSpecificPlacementAngle(DegreesToRadians(250f));
         // Player 1's starting boat is placed at 128, 98 meters, facing 250 degrees.
-        player1Villagers.PlaceAtLoc(1, XMetersToFraction(128f), ZMetersToFraction(98f), 1);
+        villagers.PlaceAtLoc(1, XMetersToFraction(128f), ZMetersToFraction(98f), 1);
 
         // Player 3 gets the same start, placed at 381, 129 meters and facing 230 degrees, but only
         // when a human controls that slot.
@@ -452,18 +452,18 @@ public partial class RMScript : RandomMap
         {
             // The variable is reused for the player 3 group; the player 1 group has already been
             // placed, so replacing the reference does not affect it.
-            player1Villagers = new ObjectDef("Player3Villagers");
+            villagers = new ObjectDef("Player3Villagers");
                        
-            player1Villagers.AddItem(UtilsCH_GetUtilityBoat(3), 1, 2.0f);
+            villagers.AddItem(UtilsCH_GetUtilityBoat(3), 1, 2.0f);
 
             for (int i = 0; i < 10; i++)
             {
-                player1Villagers.AddItem(UtilsCH_GetVillager(3), 1, 0f);
+                villagers.AddItem(UtilsCH_GetVillager(3), 1, 0f);
             }
             
-            player1Villagers.SetGarrisonSecondaryUnits(true);
-            player1Villagers.SetSpecificPlacementAngle(DegreesToRadians(230f));
-            player1Villagers.PlaceAtLoc(3, XMetersToFraction(381f), ZMetersToFraction(129f), 1);
+            villagers.SetGarrisonSecondaryUnits(true);
+            villagers.SetSpecificPlacementAngle(DegreesToRadians(230f));
+            villagers.PlaceAtLoc(3, XMetersToFraction(381f), ZMetersToFraction(129f), 1);
         }
     }
 
