@@ -507,13 +507,13 @@ public partial class RMScript : RandomMap
         int dropOffTrigger = CreateTrigger(name + "eject", false, false);
         int killTrigger = CreateTrigger(name + "kill", false, false);
 
-        string dropOfLocString = GetTriggerLocationString(dropOffLoc.X, dropOffLoc.Z);
+        string dropOffLocString = GetTriggerLocationString(dropOffLoc.X, dropOffLoc.Z);
  
         SwitchToTrigger(moveBoatTrigger);
         TriggerCondition_Timer(time);
         // On arriving at the drop-off point the move fires the eject trigger, and the eject step
         // then sends the empty boat back to its spawn point and fires the kill trigger on arrival.
-        TriggerEffect_MoveToPoint(boatToGarrisonTo, dropOfLocString, dropOffTrigger, "false");
+        TriggerEffect_MoveToPoint(boatToGarrisonTo, dropOffLocString, dropOffTrigger, "false");
         
         SwitchToTrigger(dropOffTrigger);
         TriggerEffect_Ungarrison(boatToGarrisonTo);
