@@ -408,14 +408,14 @@ public partial class RMScript : RandomMap
         // Without a quest id there is no quest to fail, so the protect-ally failure trigger is
         // created but left empty and only a message is logged.
         int questID = VariableGet("QuestID", 0);
-        int armyFailedID = CreateTrigger("OBJ_PROTECT_ALLY_FAILED");
+        int allyFailedTrigger = CreateTrigger("OBJ_PROTECT_ALLY_FAILED");
         if (questID == 0)
         {
             Info("There wasn't a valid QuestID.");
         }
         else
         {
-            SwitchToTrigger(armyFailedID);
+            SwitchToTrigger(allyFailedTrigger);
             SetTriggerActive(true);
             SetTriggerPriority(4);
             // The ally objective fails once the quest variable ALLY_OBJECTIVE_FAILED rises above
