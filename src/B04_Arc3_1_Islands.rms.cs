@@ -485,7 +485,7 @@ public partial class RMScript : RandomMap
         unit.AddItem(unitName, unitCount, 8f);
         unit.PlaceAtLoc(playerID, XMetersToFraction(unitLocation.X), ZMetersToFraction(unitLocation.Z), 1);
             
-        // The pickup for the later garrison, move and destroy effects takes the first unit this
+        // The lookup for the later garrison, move and destroy effects takes the first unit this
         // player got from the boat definition, so the boat must be placed before it; if placement
         // failed, every later effect targets whatever id comes back here.
         int boatToGarrisonTo = boat.GetUnitPlacedOfPlayer(playerID);
